@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Holds no fields or methods, so adding it to an object changes nothing.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+}
