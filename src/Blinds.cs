@@ -88,9 +88,9 @@ public class Blinds : MonoBehaviour
                 curDraw -= drawSpeed * Time.deltaTime;
 
             }
-            else if (curDraw > 1)
+            else if (curDraw < 0)
             {
-                curDraw = 1;
+                curDraw = 0;
 
             }
 
@@ -103,9 +103,9 @@ public class Blinds : MonoBehaviour
                 curDraw += drawSpeed * Time.deltaTime;
 
             }
-            else if (curDraw < 0)
+            else if (curDraw > 1)
             {
-                curDraw = 0;
+                curDraw = 1;
 
             }
 
@@ -119,9 +119,9 @@ public class Blinds : MonoBehaviour
                 curRot += rotSpeed * Time.deltaTime;
 
             }
-            else if (curRot < 0)
+            else if (curRot > 1)
             {
-                curRot = 0;
+                curRot = 1;
 
             }
 
@@ -133,9 +133,9 @@ public class Blinds : MonoBehaviour
                 curRot -= rotSpeed * Time.deltaTime;
 
             }
-            else if (curRot > 1)
+            else if (curRot < 0)
             {
-                curRot = 1;
+                curRot = 0;
 
             }
         }

@@ -57,7 +57,7 @@ public class GuideChannel : MonoBehaviour
             string timePeriod;
 
             // Converts to a 12-hour hour; an hour of 0 becomes 12 below.
-            if (currentHour > 12)
+            if (currentHour >= 12)
             {
                 nextHour -= 12;
                 timePeriod = "PM";
@@ -76,7 +76,7 @@ public class GuideChannel : MonoBehaviour
 
             // Picks the slot start in the current hour. For example, 14:45 gives nextHour 2 and
             // minute 30, shown as "2:30PM".
-            int nextMinute = currentMinute > 30 ? 30 : 0;
+            int nextMinute = currentMinute >= 30 ? 30 : 0;
 
             string nextMinuteString = nextMinute == 0 ? "00" : "30";
 
@@ -95,8 +95,8 @@ public class GuideChannel : MonoBehaviour
                     nextHour -= 12;
                 }
 
-                // This slot's period is judged from currentHour + 1.
-                if ((currentHour + 1) > 12)
+                // This slot's period is judged from currentHour + 1; hour 24 is midnight.
+                if ((currentHour + 1) % 24 >= 12)
                 {
                     timePeriod = "PM";
                 }
@@ -134,8 +134,8 @@ public class GuideChannel : MonoBehaviour
                     nextHour -= 12;
                 }
 
-                // This slot's period is judged from currentHour + 2.
-                if ((currentHour + 2) > 12)
+                // This slot starts in the hour after currentHour too.
+                if ((currentHour + 1) % 24 >= 12)
                 {
                     timePeriod = "PM";
                 }

@@ -72,9 +72,7 @@ public class VenetianBlinds : MonoBehaviour
     /// </summary>
     void ParentSlats()
     {
-        // With exactly one mount slat neither branch runs, so that last slat is never handed to
-        // the bar.
-        if (mountSlats.Count > 1)
+        if (mountSlats.Count > 0)
         {
             // Bar has risen to within collapsedSpacing of the lowest hanging slat: that slat rides
             // on the bar.
@@ -85,7 +83,8 @@ public class VenetianBlinds : MonoBehaviour
                 mountSlats.RemoveAt(mountSlats.Count-1);
             };   
             
-            if(baseSlats.Count != 0)
+            // The first check may just have handed the last hanging slat to the bar.
+            if(baseSlats.Count != 0 && mountSlats.Count != 0)
             {
                 // Bar has dropped a full spacing below the lowest hanging slat, so the most
                 // recently stacked slat is returned to hang there.
