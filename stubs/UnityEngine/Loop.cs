@@ -156,7 +156,10 @@ namespace UnityEngine
                         {
                             waitingFor = top.Current;
                             yieldFrame = frame;
-                            resumeTime = Time.time + (waitingFor as WaitForSeconds)?.seconds ?? 0;
+                            if (waitingFor is WaitForSeconds wait)
+                            {
+                                resumeTime = Time.time + wait.seconds;
+                            }
                             return;
                         }
                     }
@@ -190,7 +193,8 @@ namespace UnityEngine
         string body;
         string failure;
 
-        // Unity's WWW takes a URL without a scheme as http. HttpClient honours http_proxy.
+        // Unity's WWW takes a URL without a scheme as http. A client a request takes the proxy
+        // in force at the time, from http_proxy or HttpClient.DefaultProxy.
         public WWW(string url)
         {
             request = new HttpClient().GetAsync("http://" + url);
