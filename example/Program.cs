@@ -135,8 +135,7 @@ public static class Program
         Console.WriteLine($"weather: {weather.cityText.text}");
         foreach (WeatherPanel panel in weather.foreUI)
         {
-            string layers = string.Join(" ", Room.iconLayers.Where(f => ((Image)f.GetValue(panel.weatherIcon)).enabled).Select(f => f.Name));
-            Console.WriteLine($"  {panel.dayText.text}: high {panel.hiText.text} low {panel.loText.text} {panel.descrText.text} [{layers}]");
+            Console.WriteLine($"  {panel.dayText.text}: high {panel.hiText.text} low {panel.loText.text} {panel.descrText.text} [{Room.ShownLayers(panel.weatherIcon)}]");
         }
         Console.WriteLine($"fader alpha {F(fader.GetComponent<Image>().color.a)}; badge scale {F(badge.transform.localScale)}; cursor visible {Cursor.visible} lock {Cursor.lockState}");
     }

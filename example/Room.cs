@@ -13,6 +13,11 @@ public static class Room
 
     public static readonly FieldInfo[] iconLayers = typeof(WeatherIcon).GetFields().Where(f => f.FieldType == typeof(Image)).ToArray();
 
+    public static string ShownLayers(WeatherIcon icon)
+    {
+        return string.Join(" ", iconLayers.Where(layer => ((Image)layer.GetValue(icon)).enabled).Select(layer => layer.Name));
+    }
+
     static GameObject Make(string name, Transform parent, float x, float y, float z, float width = 1, float height = 1, float depth = 1)
     {
         GameObject made = new GameObject(name);

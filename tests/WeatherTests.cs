@@ -7,7 +7,6 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class WeatherTests : SceneTest
@@ -19,11 +18,6 @@ public class WeatherTests : SceneTest
         await service.StartAsync();
         HttpClient.DefaultProxy = new WebProxy(service.Urls.First());
         return service;
-    }
-
-    static string Layers(WeatherPanel panel)
-    {
-        return string.Join(" ", Room.iconLayers.Where(layer => ((Image)layer.GetValue(panel.weatherIcon)).enabled).Select(layer => layer.Name));
     }
 
     [Fact]
@@ -45,7 +39,7 @@ public class WeatherTests : SceneTest
             Assert.Equal(Math.Round((double)day["temp"]["max"]).ToString(), panel.hiText.text);
             Assert.Equal(Math.Round((double)day["temp"]["min"]).ToString(), panel.loText.text);
             Assert.Equal((string)day["weather"][0]["description"], panel.descrText.text);
-            Assert.Equal(layers[i], Layers(panel));
+            Assert.Equal(layers[i], Room.ShownLayers(panel.weatherIcon));
         }
     }
 
@@ -72,6 +66,6 @@ public class WeatherTests : SceneTest
         Assert.Equal("Here, GB", weather.cityText.text);
         Assert.Contains("FormatException", errors.ToString());
         Assert.All(weather.foreUI, panel => Assert.Null(panel.dayText.text));
-        Assert.All(weather.foreUI, panel => Assert.Equal(string.Join(" ", Room.iconLayers.Select(layer => layer.Name)), Layers(panel)));
+        Assert.All(weather.foreUI, panel => Assert.Equal(string.Join(" ", Room.iconLayers.Select(layer => layer.Name)), Room.ShownLayers(panel.weatherIcon)));
     }
 }
