@@ -80,7 +80,7 @@ public class CameraController : MonoBehaviour
         {
             FocalPoint focPoint = hit.collider.GetComponent<FocalPoint>();
 
-            if (focPoint != null && focPoint != currentFocus)
+            if (focPoint != null && focPoint.GetFocus() != currentFocus)
             {
                 return focPoint.GetFocus();
             }

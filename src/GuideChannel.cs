@@ -15,6 +15,8 @@ public class GuideChannel : MonoBehaviour
     /// </summary>
     public Text[] upNext;
 
+    IEnumerator updateTimes;
+
     // Use this for initialization
     void Start()
     {
@@ -29,11 +31,12 @@ public class GuideChannel : MonoBehaviour
     void OnEnable()
     {
         // Starts on every enable, so the display resumes after the object is reactivated.
-        StartCoroutine(UpdateTimes());
+        updateTimes = UpdateTimes();
+        StartCoroutine(updateTimes);
     }
     void OnDisable()
     {
-        StopCoroutine(UpdateTimes());
+        StopCoroutine(updateTimes);
     }
 
 

@@ -119,17 +119,16 @@ public class VenetianBlinds : MonoBehaviour
             {
                 slats[i].transform.Rotate(rotationSpeed * Time.deltaTime, 0, 0);
             }
-            // Twister turns at twice the slat rate one way, and slats turn at twice the twister
-            // rate the other way.
+            // The twister turns at twice the slat rate either way.
             twister.transform.Rotate(rotationSpeed * 2 * Vector3.up * Time.deltaTime);
         }
         if (Input.GetKey(KeyCode.RightArrow))
         {
             for (int i = 0; i < slats.Length; i++)
             {
-                slats[i].transform.Rotate(-rotationSpeed * 2 * Time.deltaTime, 0, 0);
+                slats[i].transform.Rotate(-rotationSpeed * Time.deltaTime, 0, 0);
             }
-            twister.transform.Rotate(rotationSpeed * Vector3.down * Time.deltaTime);
+            twister.transform.Rotate(rotationSpeed * 2 * Vector3.down * Time.deltaTime);
         }
     }
 

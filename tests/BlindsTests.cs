@@ -103,8 +103,9 @@ public class BlindsTests : SceneTest
         Do("key LeftArrow 30");
         Same(Quaternion.Euler(5, 0, 0), slats[0].transform.localRotation);
         Same(Quaternion.Euler(0, 10, 0), twister.localRotation);
+        // The other way as long brings the slats and the twister back together.
         Do("key RightArrow 30");
-        Same(Quaternion.Euler(-5, 0, 0), slats[11].transform.localRotation);
-        Same(Quaternion.Euler(0, 5, 0), twister.localRotation);
+        Same(Quaternion.identity, slats[11].transform.localRotation);
+        Same(Quaternion.identity, twister.localRotation);
     }
 }

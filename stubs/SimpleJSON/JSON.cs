@@ -7,9 +7,17 @@ namespace SimpleJSON
 {
     public static class JSON
     {
+        // Text that holds no JSON, as a failed request's empty text, gives null.
         public static JSONNode Parse(string text)
         {
-            return new JSONNode(JsonDocument.Parse(text).RootElement);
+            try
+            {
+                return new JSONNode(JsonDocument.Parse(text).RootElement);
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
         }
     }
 
